@@ -56,7 +56,11 @@ namespace SolarWeather
 			UISystem.Initialize (graphics);
 			
 			// Set the default scene for your UI
-			UISystem.SetScene (new MainScene ());
+			CrossFadeTransition transition = new CrossFadeTransition ();
+			transition.Time = crossFadeTime;
+			transition.Interpolator = CrossFadeInterpolator;
+			transition.TransitionEnd += stopSceneTransition;
+			UISystem.SetScene (new SplashScreen (), transition);
 		}
 	
 		static float CrossFadeInterpolator (float from, float to, float ratio)

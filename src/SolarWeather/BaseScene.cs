@@ -2,7 +2,7 @@ using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Environment;
 using Sce.PlayStation.HighLevel.UI;
 
-using SharePreferences;
+using library_SharePreferences;
 
 namespace SolarWeather
 {

@@ -578,6 +578,7 @@ namespace SolarWeather
 					cameraToast = new Toast();
 				
 				cameraToast.setText(UIStringTable.Get(UIStringID.ID_NO_CAMERA_DEVICE));
+				cameraToast.Show();
 				
 			}
 			else

@@ -1,0 +1,10 @@
+namespace SolarWeather
+{
+	public enum UILanguage
+	{
+		English,
+		Chinese_tradition,
+		Chinese_simple,
+		Janpanse
+	}
+}

@@ -1,0 +1,7 @@
+namespace SolarWeather
+{
+	public interface HttpInterface
+	{
+		void httpCallBack(int key, string responseStr, object obj);
+	}
+}

@@ -1,0 +1,10 @@
+namespace SolarWeather
+{
+	public class StringUtil
+	{
+		public static bool isEmpty(string str)
+		{
+			return string.IsNullOrEmpty(str);
+		}
+	}
+}

@@ -27,6 +27,7 @@ namespace SolarWeather.Tests
 
 		protected AppTest()
 		{
+			Directory.CreateDirectory("/Documents");
 			File.Delete(Preferences);
 			server = WeatherServer.Start(0, Path.Combine(AppContext.BaseDirectory, "places.json"), Outbox);
 			proxy = server.Urls.First();

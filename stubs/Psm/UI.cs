@@ -19,8 +19,8 @@ namespace Sce.PlayStation.HighLevel.UI
 	public enum FontAlias { System }
 	public enum FontStyle { Regular, Bold }
 	public enum LineBreak { Character }
-	public enum HorizontalAlignment { Left, Center, Right }
-	public enum VerticalAlignment { Top, Middle, Bottom }
+	public enum HorizontalAlignment { Center, Right }
+	public enum VerticalAlignment { Top }
 	public enum TextTrimming { None }
 	[Flags]
 	public enum Anchors { None = 0, Top = 1, Bottom = 2, Height = 4, Left = 8, Right = 16, Width = 32 }
@@ -291,12 +291,10 @@ namespace Sce.PlayStation.HighLevel.UI
 
 	public class ListSection
 	{
-		public string Title { get; private set; }
 		public int ItemCount { get; private set; }
 
 		public ListSection (string title, int itemCount)
 		{
-			Title = title;
 			ItemCount = itemCount;
 		}
 	}

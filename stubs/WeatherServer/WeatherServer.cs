@@ -3,7 +3,6 @@
 // It answers from a data file of places with their weather, and appends the mails it takes to an outbox file.
 // Usage: WeatherServer PORT DATA_FILE OUTBOX_FILE
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text.Json.Nodes;

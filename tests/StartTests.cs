@@ -23,6 +23,7 @@ namespace SolarWeather.Tests
 		[Theory]
 		[InlineData("ja-JP", "天気予報")]
 		[InlineData("zh-Hans", "天气預報")]
+		[InlineData("zh-Hant", "天氣預報")]
 		public void ShowsTheDeviceLanguage(string language, string title)
 		{
 			string output = Run("wait 5000", language: language);

@@ -36,7 +36,7 @@ namespace SolarWeather
 				UIStringTable.UILanguage = UILanguage.Chinese_tradition;
 				break;
 			case "zh-Hans":
-				UIStringTable.UILanguage = UILanguage.Chinese_tradition;
+				UIStringTable.UILanguage = UILanguage.Chinese_simple;
 				break;
 			case "ja-JP":
 				UIStringTable.UILanguage = UILanguage.Janpanse;

@@ -3,8 +3,8 @@ namespace SolarWeather
 	public enum UILanguage
 	{
 		English,
-		Chinese_tradition,
 		Chinese_simple,
+		Chinese_tradition,
 		Janpanse
 	}
 }

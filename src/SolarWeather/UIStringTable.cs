@@ -49,7 +49,7 @@ namespace SolarWeather
 				"Visibility：{0}" // (new UIStringID.VISIBILITY)
 
 			},
-			// Chinese_tradition (new UILanguage.Chinese_tradition)
+			// ChineseSimple (UILanguage.Chinese_simple)
 			new string[] {
 				"天气預報", // (new UIStringID.FORECAST_TITLE)
 				"最高:{0}", // new UIStringID.HIGH_TEMP)
@@ -89,7 +89,7 @@ namespace SolarWeather
 				"风向：{0}", // (new UIStringID.WIND_DIRECTION)
 				"能见度：{0}" // (new UIStringID.VISIBILITY)
 			},
-			// ChineseSimple (UILanguage.Chinese_simple)
+			// Chinese_tradition (new UILanguage.Chinese_tradition)
 			new string[] {
 				"天氣預報", // (new UIStringID.FORECAST_TITLE)
 				"最高:{0}", // new UIStringID.HIGH_TEMP)
@@ -157,7 +157,7 @@ namespace SolarWeather
                 "アルバム", // (new UIStringID.ALERT_OP_GALLERY)
                 "キャンセル", // (new UIStringID.ALERT_OP_CANCEL)
                 "カメラが見つかりません", // (new UIStringID.ALERT_NO_CAMERA)
-                "确定", // (new UIStringID.SUBMIT)
+                "送信", // (new UIStringID.SUBMIT)
                 "メールアドレス", // (new UIStringID.FEEDBACK_EMAIL_HINT)
                 "ご提案", // (new UIStringID.FEEDBACK_SUGGESTION_HINT)
                 "フィードバック", // (new UIStringID.FEEDBACK_TITLE)

@@ -475,7 +475,10 @@ namespace SolarWeather
 			MainBgPath = SettingUtil.getInstace().GetWallPaperMainBgPath();
 			
 			if (string.IsNullOrEmpty(MainBgPath))
+			{
 				currSelectIndex = 0;
+				return;
+			}
 			
 			for(int i = 0; i < wallpaperList.Count; i++)
 			{
@@ -545,7 +548,8 @@ namespace SolarWeather
 					mainBgPath = value;
 					try
 					{
-						ImageBox_background.Image.Dispose();
+						if (null != ImageBox_background.Image)
+							ImageBox_background.Image.Dispose();
 						ImageBox_background.Image = null;
 						ImageBox_background.Image = new ImageAsset(mainBgPath);
 							
@@ -714,8 +718,8 @@ namespace SolarWeather
 	        Finished
 	    }
 	    
-	    private ResourceLoadedState loadPicFromPhotoAlbumState = ResourceLoadedState.Init;
-	    private ResourceLoadedState loadPicFromCameraState = ResourceLoadedState.Init;
+	    private volatile ResourceLoadedState loadPicFromPhotoAlbumState = ResourceLoadedState.Init;
+	    private volatile ResourceLoadedState loadPicFromCameraState = ResourceLoadedState.Init;
 		
 		private void copyCameraPicToDocuments()
 		{

@@ -461,6 +461,7 @@ namespace SolarWeather
                     mainBgPath = value;
                     try
                     {
+                        ImageBox_background.Image.Dispose();
                         ImageBox_background.Image = new ImageAsset(mainBgPath);
                     }
                     catch(Exception e)
@@ -684,6 +685,12 @@ namespace SolarWeather
         {
             base.OnHidden();
 
+            if(isStarted)
+            {
+                Location.Stop();
+                isStarted = false;
+            }
+
             ImageBox_background.Image.Dispose();
             ImageBox_background.Image = null;
 
@@ -725,7 +732,7 @@ namespace SolarWeather
             showWaitDialog("Loading...");
             httpCheckTime = 1;
             NetworkUtil netUtil = NetworkUtil.getInstance();
-            string url = "http://api.aerisapi.com/places/search?query=name:^"+name+"&limit=30";
+            string url = "http://api.aerisapi.com/places/search?query=name:^"+Uri.EscapeDataString(name)+"&limit=30";
 
             netUtil.httpGet(url, delegate(FluentHttpAsyncResult ar) {
                 hideWaitDialog();

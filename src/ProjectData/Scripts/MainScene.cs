@@ -614,6 +614,7 @@ namespace SolarWeather
 
                     try
                     {
+                        ImageBox_background.Image.Dispose();
                         ImageBox_background.Image = new ImageAsset(mainBgPath);
                     }
                     catch(Exception e)
@@ -926,6 +927,7 @@ namespace SolarWeather
             catch (Exception e)
             {
                 Console.WriteLine("analyWeatherJson exception:" + e);
+                showToast(UIStringTable.Get(UIStringID.ID_NO_WEATHER));
             }
         }
 

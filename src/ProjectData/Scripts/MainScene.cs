@@ -614,8 +614,9 @@ namespace SolarWeather
 
                     try
                     {
-                        ImageBox_background.Image.Dispose();
+                        ImageAsset oldImage = ImageBox_background.Image;
                         ImageBox_background.Image = new ImageAsset(mainBgPath);
+                        oldImage.Dispose();
                     }
                     catch(Exception e)
                     {

@@ -63,7 +63,7 @@ namespace SolarWeather
                 if(e.TouchEvents.PrimaryTouchEvent.Type == TouchEventType.Up)
                 {
                     isAutoLocation = true;
-                    isStarted = Device.Location.Start();
+                    isStarted = Location.Start();
                     Console.WriteLine("isStarted:" + isStarted);
 
                     if(!isStarted)

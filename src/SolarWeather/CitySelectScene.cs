@@ -102,11 +102,11 @@ namespace SolarWeather
 
             GridListPanel_search_result.SelectItemChanged += delegate(object sender, ListPanelItemSelectChangedEventArgs e)
             {
-                int cityName = e.Index;
+                int index = e.Index;
                 int count = cityModelList == null ? 0 : cityModelList.Count;
-                if(cityName >= 0 && cityName < count)
+                if(index >= 0 && index < count)
                 {
-                    CityModel city = cityModelList[cityName];
+                    CityModel city = cityModelList[index];
 
                     bool result = SettingUtil.getInstace().SaveCityModel(city);
                     if(result)
@@ -786,13 +786,13 @@ namespace SolarWeather
             try
             {
                 JsonReader jsonReader = new JsonReader();  
-                Dictionary<string,object> reader;    
-                reader = jsonReader.Read<Dictionary<string,object>>(responseStr);
+                Dictionary<string,object> dict;    
+                dict = jsonReader.Read<Dictionary<string,object>>(responseStr);
                 
-                bool success= (bool)reader["success"];
+                bool success= (bool)dict["success"];
                 if(success)
                 {  
-                    System.Array response = (System.Array)reader["response"] ;
+                    System.Array response = (System.Array)dict["response"] ;
                     
                     int l = response.Length;   
                     if(l > 0)

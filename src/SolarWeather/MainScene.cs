@@ -661,9 +661,9 @@ namespace SolarWeather
         /********  API *******/
 
 
-        private void getWeather(float lon, float lat)
+        private void getWeather(float lat, float lon)
         {
-            getWeather(lon, lat, null);
+            getWeather(lat, lon, null);
         }
 
         private void getWeather(string name)
@@ -671,7 +671,7 @@ namespace SolarWeather
             getWeather(0, 0, name);
         }
 
-        private void getWeather(float lon, float lat, string name)
+        private void getWeather(float lat, float lon, string name)
         {
             showWaitDialog(UIStringTable.Get(UIStringID.ID_LOADING));
             NetworkUtil networkUtil = NetworkUtil.getInstance();
@@ -680,7 +680,7 @@ namespace SolarWeather
             if (null == name)
             {
 
-                url = "http://api.aerisapi.com/observations/closest?p=" + lon + "," + lat + "&limit=1";
+                url = "http://api.aerisapi.com/observations/closest?p=" + lat + "," + lon + "&limit=1";
             }
             else
             {
@@ -733,7 +733,7 @@ namespace SolarWeather
 
                             if (weatherList.Count == 1)
                             {
-                                getForecastWeatherList(lon, lat);
+                                getForecastWeatherList(lat, lon);
                             }
                             else
                             {
@@ -829,10 +829,10 @@ namespace SolarWeather
             }
         }
 
-        private void getForecastWeatherList(float lon, float lat)
+        private void getForecastWeatherList(float lat, float lon)
         {
             NetworkUtil networkUtil = NetworkUtil.getInstance();
-            string url = "http://api.aerisapi.com/forecasts/closest?p=" + lon + "," + lat + "&limit=7";
+            string url = "http://api.aerisapi.com/forecasts/closest?p=" + lat + "," + lon + "&limit=7";
             networkUtil.httpGet(
                 url
                 , (ar) =>

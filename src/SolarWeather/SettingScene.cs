@@ -505,11 +505,11 @@ namespace SolarWeather
 		//Widget Custom Begin
 		public MainScene HomeScene
 		{
-			set { ex = value; }
-			get { return ex; }
+			set { homeScene = value; }
+			get { return homeScene; }
 		}
 		
-		private MainScene ex = null;
+		private MainScene homeScene = null;
 		
 		private List<WallPaperModel> wallpaperList = new List<WallPaperModel> ();
 		
